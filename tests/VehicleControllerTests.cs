@@ -3,12 +3,19 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using VehicleService;
+using VehicleService.Controllers;
 using VehicleService.Models;
 using Xunit;
 
 public class VehicleControllerTests
 {
 	const string Client = "http://localhost:9810";
+
+	// Each test starts from the seed vehicles, as a newly started service does
+	public VehicleControllerTests()
+	{
+		typeof(VehicleController).TypeInitializer.Invoke(null, null);
+	}
 
 	// The real pipeline in memory, configured as Application_Start does; headers go name, value
 	static HttpResponseMessage Send(string method, string path, params string[] headers)
@@ -58,20 +65,22 @@ public class VehicleControllerTests
 	public void AddGivesTheNewVehicleTheNextId()
 	{
 		Assert.Equal("1Ford,2Honda,3Tesla,4Kia", List("POST", ""));
+		List("DELETE", "/1");
+		Assert.Equal("2Honda,3Tesla,4Kia,5Kia", List("POST", ""));
 	}
 
 	[Fact]
 	public void UpdateChangesOnlyAKnownVehicle()
 	{
 		Assert.Equal("1Ford,2Kia,3Tesla", List("PUT", "/2"));
-		Assert.Equal("1Ford,2Honda,3Tesla", List("PUT", "/9"));
+		Assert.Equal("1Ford,2Kia,3Tesla", List("PUT", "/9"));
 	}
 
 	[Fact]
 	public void DeleteRemovesOnlyAKnownVehicle()
 	{
 		Assert.Equal("2Honda,3Tesla", List("DELETE", "/1"));
-		Assert.Equal("1Ford,2Honda,3Tesla", List("DELETE", "/9"));
+		Assert.Equal("2Honda,3Tesla", List("DELETE", "/9"));
 	}
 
 	[Fact]

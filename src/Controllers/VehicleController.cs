@@ -11,7 +11,7 @@ namespace VehicleService.Controllers
 	public class VehicleController : ApiController
 	{
 		// Vehicle array
-		private Vehicle[] vehicles =
+		private static Vehicle[] vehicles =
 		{
 			new Vehicle { Id = 1, Year = 1990, Make = "Ford", Model = "Fiesta" },
 			new Vehicle { Id = 2, Year = 1992, Make = "Honda", Model = "Civic EX" },
@@ -22,8 +22,6 @@ namespace VehicleService.Controllers
 		[Route("api/Vehicle")]
 		public IEnumerable<Vehicle> Get()
 		{
-			// Web API creates a new controller for each request, so every request starts from
-			// these three entries.
 			return vehicles;
 		}
 
@@ -56,13 +54,10 @@ namespace VehicleService.Controllers
 		[Route("api/Vehicle")]
 		public IEnumerable<Vehicle> Post([FromBody] Vehicle newVehicle)
 		{
-			// Get the current length of the vehicles array
 			var list = vehicles.ToList();
-			// With the three seed entries, Count is 3, so the new vehicle gets Id 4.
-			int arrayLength = list.Count();
 
-			// Set the id of the new vehicle to follow the last one (i.e. number of vehicles + 1)
-			newVehicle.Id = arrayLength + 1;
+			// Set the id of the new vehicle to follow the last one (i.e. highest id + 1)
+			newVehicle.Id = list.Select(v => v.Id).DefaultIfEmpty().Max() + 1;
 
 			// Add the vehicle (object) to the vehicle array
 			list.Add(newVehicle);
